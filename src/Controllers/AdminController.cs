@@ -80,7 +80,7 @@ namespace myEADProject.Controllers
             {
                 var file = Request.Files[j];
                 var fileName = Server.UrlEncode(file.FileName);
-                file.SaveAs(Server.MapPath("~\\images\\" + fileName));
+                file.SaveAs(Server.MapPath("~/images/" + fileName));
                 tb.Picture = fileName;
                 
             }
@@ -100,7 +100,7 @@ namespace myEADProject.Controllers
             {
                 var file = Request.Files[j];
                 var fileName = Server.UrlEncode(file.FileName);
-                file.SaveAs(Server.MapPath("~\\images\\" + fileName));
+                file.SaveAs(Server.MapPath("~/images/" + fileName));
                 cb.Picture = fileName;
 
             }
@@ -120,7 +120,7 @@ namespace myEADProject.Controllers
             {
                 var file = Request.Files[j];
                 var fileName = Server.UrlEncode(file.FileName);
-                file.SaveAs(Server.MapPath("~\\images\\" + fileName));
+                file.SaveAs(Server.MapPath("~/images/" + fileName));
                 cb.Picture = fileName;
 
             }
@@ -141,7 +141,7 @@ namespace myEADProject.Controllers
             {
                 var file = Request.Files[j];
                 var fileName = Server.UrlEncode(file.FileName);
-                file.SaveAs(Server.MapPath("~\\images\\" + fileName));
+                file.SaveAs(Server.MapPath("~/images/" + fileName));
                 nl.Picture = fileName;
 
             }
@@ -280,7 +280,7 @@ namespace myEADProject.Controllers
             {
                 return RedirectToAction("signin", "home");
             }
-            db.Entry(cb).State = System.Data.EntityState.Modified;
+            db.Entry(cb).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             db.SaveChanges();
             return RedirectToAction("gallery", "admin");
         }
@@ -292,7 +292,7 @@ namespace myEADProject.Controllers
             {
                 return RedirectToAction("signin", "home");
             }
-            db.Entry(cb).State = System.Data.EntityState.Modified;
+            db.Entry(cb).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             db.SaveChanges();
             return RedirectToAction("textgallery", "admin");
         }
@@ -304,7 +304,7 @@ namespace myEADProject.Controllers
             {
                 return RedirectToAction("signin", "home");
             }
-            db.Entry(cb).State = System.Data.EntityState.Modified;
+            db.Entry(cb).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             db.SaveChanges();
             return RedirectToAction("magzines", "admin");
         }
@@ -316,7 +316,7 @@ namespace myEADProject.Controllers
             {
                 return RedirectToAction("signin", "home");
             }
-            db.Entry(cb).State = System.Data.EntityState.Modified;
+            db.Entry(cb).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             db.SaveChanges();
             return RedirectToAction("newsletters", "admin");
         }

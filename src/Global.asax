@@ -1,0 +1,1 @@
+<%@ Application Inherits="myEADProject.MvcApplication" Language="C#" %>

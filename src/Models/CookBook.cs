@@ -1,0 +1,10 @@
+namespace myEADProject.Models
+{
+    public class CookBook
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public int Price { get; set; }
+        public string Picture { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace myEADProject.Models
+{
+    public interface IUserRepository
+    {
+        User Find(string username, string password);
+    }
+}
