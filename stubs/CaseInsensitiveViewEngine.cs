@@ -27,9 +27,9 @@ namespace myEADProject
 
         static string Match(string virtualPath)
         {
-            string root = HostingEnvironment.MapPath("~/");
+            string root = HostingEnvironment.MapPath("~/"), path = HostingEnvironment.MapPath(virtualPath);
             string file = Directory.EnumerateFiles(root + "Views", "*", SearchOption.AllDirectories)
-                .FirstOrDefault(f => f.Equals(HostingEnvironment.MapPath(virtualPath), StringComparison.OrdinalIgnoreCase));
+                .FirstOrDefault(f => f.Equals(path, StringComparison.OrdinalIgnoreCase));
             return file == null ? virtualPath : "~/" + file.Substring(root.Length);
         }
     }
