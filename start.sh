@@ -1,6 +1,5 @@
 #!/bin/bash
-# Serves SITE_DIR (default src, already built) on http://127.0.0.1:$PORT/ through
-# Mono's FastCGI server behind nginx, in the foreground; stops both when it ends.
+# Serves DIR (default src, built) on 127.0.0.1:$PORT: Mono's FastCGI server behind nginx.
 SITE=$(realpath "${1:-$(dirname "$0")/src}")
 PORT=${PORT:-8080}
 FCGI_PORT=${FCGI_PORT:-$((PORT + 1000))}

@@ -1,5 +1,4 @@
-// Stand-in for IIS's case-insensitive file system: finds a view in whatever case the
-// URL spells it (RedirectToAction("gallery", "admin") shows Views/Admin/Gallery.cshtml).
+// Stand-in for IIS's case-insensitive file lookups: finds a view in whatever case the URL spells it.
 using System;
 using System.IO;
 using System.Linq;

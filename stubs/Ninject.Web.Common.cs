@@ -1,5 +1,4 @@
-// Stand-in for Ninject.Web.Common and Ninject.MVC3, which no registry serves: the bootstrapper
-// and HTTP modules that App_Start/NinjectWebCommon.cs uses, over the real Ninject core.
+// Stand-in for Ninject.Web.Common and Ninject.MVC3 (no registry serves them), over Ninject core.
 using System;
 using System.Web;
 using System.Web.Mvc;
@@ -11,10 +10,7 @@ namespace Ninject.Web.Common
     {
         static IKernel kernel;
 
-        public IKernel Kernel
-        {
-            get { return kernel; }
-        }
+        public IKernel Kernel { get { return kernel; } }
 
         public void Initialize(Func<IKernel> createKernelCallback)
         {

@@ -1,5 +1,4 @@
-// Stand-in for WebActivator, which no registry serves: runs the assembly's
-// PreApplicationStartMethod at pre-start and its ApplicationShutdownMethod at shutdown.
+// Stand-in for WebActivator (no registry serves it): runs the start and shutdown methods.
 using System;
 using System.Reflection;
 using System.Web;
@@ -8,7 +7,6 @@ using System.Web;
 
 namespace WebActivator
 {
-    [AttributeUsage(AttributeTargets.Assembly)]
     public class PreApplicationStartMethodAttribute : Attribute
     {
         public PreApplicationStartMethodAttribute(Type type, string methodName)
@@ -19,7 +17,6 @@ namespace WebActivator
         public MethodInfo Method { get; private set; }
     }
 
-    [AttributeUsage(AttributeTargets.Assembly)]
     public class ApplicationShutdownMethodAttribute : Attribute
     {
         public ApplicationShutdownMethodAttribute(Type type, string methodName)

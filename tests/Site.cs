@@ -1,13 +1,11 @@
 using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using Microsoft.Data.Sqlite;
 
-// A copy of the built src/ served by start.sh on a free port.
+// A copy of the built src/ served by start.sh on port 8181.
 public class Site : IDisposable
 {
     public readonly string Dir = Directory.CreateTempSubdirectory("bookstore").FullName;
-    public readonly string Url;
+    public readonly string Url = "http://127.0.0.1:8181";
     readonly Process server;
 
     public Site()
@@ -15,13 +13,8 @@ public class Site : IDisposable
         string src = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../src"));
         Process.Start("cp", ["-r", src + "/.", Dir]).WaitForExit();
         Directory.Delete(Dir + "/obj", true);
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        Url = "http://127.0.0.1:" + port;
         var start = new ProcessStartInfo(src + "/../start.sh", [Dir]);
-        start.Environment["PORT"] = port.ToString();
+        start.Environment["PORT"] = "8181";
         server = Process.Start(start);
         using var http = new HttpClient();
         for (var until = DateTime.Now.AddMinutes(1); ; Thread.Sleep(500))

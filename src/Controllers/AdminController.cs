@@ -80,6 +80,7 @@ namespace myEADProject.Controllers
             {
                 var file = Request.Files[j];
                 var fileName = Server.UrlEncode(file.FileName);
+                if (!MimeMapping.GetMimeMapping(fileName).StartsWith("image/")) continue;
                 file.SaveAs(Server.MapPath("~/images/" + fileName));
                 tb.Picture = fileName;
                 
@@ -100,6 +101,7 @@ namespace myEADProject.Controllers
             {
                 var file = Request.Files[j];
                 var fileName = Server.UrlEncode(file.FileName);
+                if (!MimeMapping.GetMimeMapping(fileName).StartsWith("image/")) continue;
                 file.SaveAs(Server.MapPath("~/images/" + fileName));
                 cb.Picture = fileName;
 
@@ -120,6 +122,7 @@ namespace myEADProject.Controllers
             {
                 var file = Request.Files[j];
                 var fileName = Server.UrlEncode(file.FileName);
+                if (!MimeMapping.GetMimeMapping(fileName).StartsWith("image/")) continue;
                 file.SaveAs(Server.MapPath("~/images/" + fileName));
                 cb.Picture = fileName;
 
@@ -141,6 +144,7 @@ namespace myEADProject.Controllers
             {
                 var file = Request.Files[j];
                 var fileName = Server.UrlEncode(file.FileName);
+                if (!MimeMapping.GetMimeMapping(fileName).StartsWith("image/")) continue;
                 file.SaveAs(Server.MapPath("~/images/" + fileName));
                 nl.Picture = fileName;
 
@@ -225,6 +229,7 @@ namespace myEADProject.Controllers
             return View(cb);
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteCookBook(int id)
         {
             if (Session["username_admin"] == null)
@@ -237,6 +242,7 @@ namespace myEADProject.Controllers
             return RedirectToAction("gallery", "admin");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteTextBook(int id)
         {
             if (Session["username_admin"] == null)
@@ -249,6 +255,7 @@ namespace myEADProject.Controllers
             return RedirectToAction("textgallery", "admin");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteMagzine(int id)
         {
             if (Session["username_admin"] == null)
@@ -261,6 +268,7 @@ namespace myEADProject.Controllers
             return RedirectToAction("magzines", "admin");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteNewsletter(int id)
         {
             if (Session["username_admin"] == null)

@@ -22,7 +22,7 @@ namespace myEADProject.Controllers
             return View();
         }
 
-        [HttpPost]
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult signin(string username, string password)
         {
             User user = users.Find(username, password);
