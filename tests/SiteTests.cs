@@ -63,8 +63,7 @@ public class SiteTests(Site site) : IClassFixture<Site>
         await client.GetAsync(delete);
         Assert.Matches($"/images/{picture}\"[^>]*>\\s*{name}x,", page = await Get(back));
 
-        values["__RequestVerificationToken"] = Token(page);
-        Assert.Equal(back, await Location(client.PostAsync(delete, new FormUrlEncodedContent(values))));
+        Assert.Equal(back, await Location(client.PostAsync(delete, new FormUrlEncodedContent([new("__RequestVerificationToken", Token(page))]))));
         Assert.DoesNotContain(name, await Get(back));
     }
 
